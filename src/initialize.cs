@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class initialize: MonoBehaviour {
+
+	/// <summary>
+	/// Awake is empty, so this component has no effect.
+	/// </summary>
+	void Awake(){
+	}
+}
