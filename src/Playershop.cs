@@ -117,8 +117,8 @@ public class Playershop : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// While wappurchase is set, the shop rereads every ownership key and toggles buy/use. Any
-	/// owned gun turns this entry's Use button on, even if it is not this entry's gun.
+	/// While wappurchase is set, the shop rereads every ownership key and toggles buy/use. Only
+	/// this entry's own gun, once owned, turns its Use button on.
 	/// </summary>
 	void Update () {
 		
@@ -143,7 +143,7 @@ public class Playershop : MonoBehaviour {
 				usebtn.SetActive (false);
 			}
 
-			if (shotgun == "shotgun") {
+			if (name == "shotgun" && shotgun == "shotgun") {
 				wappurchase = false;
 				buybtn.SetActive (false);
 				usebtn.SetActive (true);
@@ -153,7 +153,7 @@ public class Playershop : MonoBehaviour {
 				usebtn.SetActive (false);
 			}
 			
-			if (mp5 == "mp5") {
+			if (name == "mp5" && mp5 == "mp5") {
 				wappurchase = false;
 				buybtn.SetActive (false);
 				usebtn.SetActive (true);
@@ -163,7 +163,7 @@ public class Playershop : MonoBehaviour {
 				usebtn.SetActive (false);
 			}
 			
-			if (ak47 == "ak47") {
+			if (name == "ak47" && ak47 == "ak47") {
 				wappurchase = false;
 				buybtn.SetActive (false);
 				usebtn.SetActive (true);
@@ -173,7 +173,7 @@ public class Playershop : MonoBehaviour {
 				usebtn.SetActive (false);
 			}
 			
-			if (m4 == "m4") {
+			if (name == "m4" && m4 == "m4") {
 				wappurchase = false;
 				buybtn.SetActive (false);
 				usebtn.SetActive (true);
@@ -183,7 +183,7 @@ public class Playershop : MonoBehaviour {
 				usebtn.SetActive (false);
 			}
 			
-			if (sniper == "sniper") {
+			if (name == "sniper" && sniper == "sniper") {
 				wappurchase = false;
 				buybtn.SetActive (false);
 				usebtn.SetActive (true);

@@ -105,6 +105,7 @@ public class SplineWalker : MonoBehaviour {
 		} else if (speedCont.value > 6f && !TrainController.insta.stopitHere) {
 			duration = 290;
 			counter = 0;
+			pressed = false;
 			if (trainParts [0].GetComponent<AudioSource> ().volume < 0.35f) {
 				trainParts [0].GetComponent<AudioSource> ().volume += 0.001f;
 			}
