@@ -29,14 +29,15 @@ public class TrackFollowingTrain : MonoBehaviour
 
 	void FixedUpdate () {    
 
-		// Only part 0's index is checked. Once it leaves the range, direction becomes 0 and no
-		// part moves until StartTrain.
+		// Once part 0's index leaves the range, direction becomes 0 and no part moves until
+		// StartTrain. A part whose own index has left the range stays put.
 		if(currentWaypoints[0]>= waypoints.Count || currentWaypoints[0]<0) {
 			direction = 0;
 		}     
 		else {
 			for(int i = 0; i < trainparts.Length; i++) {
-				currentWaypoints[i] = MoveTransformTowardsWaypoint(trainparts[i].transform, currentWaypoints[i]);        
+				if(currentWaypoints[i] >= 0 && currentWaypoints[i] < waypoints.Count)
+					currentWaypoints[i] = MoveTransformTowardsWaypoint(trainparts[i].transform, currentWaypoints[i]);        
 			}
 		}
 	}

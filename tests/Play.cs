@@ -33,8 +33,8 @@ static class Play {
 		Assert.True (done ());
 	}
 
-	public static void Near (Vector3 expected, Vector3 actual) {
-		Assert.True (Vector3.Distance (expected, actual) < 0.01f, $"expected ({expected.x}, {expected.y}, {expected.z}), got ({actual.x}, {actual.y}, {actual.z})");
+	public static void Near (Vector3 expected, Vector3 actual, float within = 0.01f) {
+		Assert.True (Vector3.Distance (expected, actual) < within, $"expected ({expected.x}, {expected.y}, {expected.z}), got ({actual.x}, {actual.y}, {actual.z})");
 	}
 
 	public static StringWriter Log () {
