@@ -158,7 +158,7 @@ public static class Scenes {
 			leaving.enabled = false;
 		}
 
-		Body (Make ("DeerZone", new Vector3 (10, 0, 185), null, "hornzonedeer"), 44, true);
+		Body (Make ("DeerZone", new Vector3 (10, 0, 180), null, "hornzonedeer"), 50, true);
 		train.deer = new GameObject[2];
 		for (int i = 0; i < 2; i++) {
 			GameObject deer = train.deer [i] = Make ("Deer" + (i + 1), new Vector3 (10 + i, 0, 215 + 4 * i), null, "stag");
@@ -170,6 +170,6 @@ public static class Scenes {
 		}
 		train.Crossing = Make ("Crossing", new Vector3 (14, 0, 390));
 		train.Crossing.AddComponent<Animator> ();
-		Body (Make ("CrossingZone", new Vector3 (10, 0, 390), null, "hornzone"), 40, true);
+		Body (Make ("CrossingZone", new Vector3 (10, 0, 390), null, "hornzone"), 50, true);
 	}
 }
