@@ -108,10 +108,6 @@ namespace UnityEngine {
 			}
 		}
 
-		public static GameObject Find (string name) {
-			return all.FirstOrDefault (g => g.name == name && g.activeInHierarchy);
-		}
-
 		public static GameObject FindGameObjectWithTag (string tag) {
 			return all.FirstOrDefault (g => g.tag == tag && g.activeInHierarchy);
 		}
