@@ -31,8 +31,9 @@ namespace UnityEngine {
 			return GameObject.all.Where (g => g.activeInHierarchy).SelectMany (g => g.components.OfType<T> ()).ToArray ();
 		}
 
+		// Whole objects only: the game destroys no single component.
 		public static void Destroy (Object obj) {
-			Host.doomed.Add (Of (obj));
+			Host.doomed.Add ((GameObject)obj);
 		}
 
 		public static void DontDestroyOnLoad (Object target) {
