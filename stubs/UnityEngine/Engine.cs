@@ -362,9 +362,9 @@ namespace UnityEngine {
 		}
 	}
 
+	// Nothing is drawn, so a colour holds nothing.
 	public struct Color {
-		public float r, g, b, a;
-		public static Color green { get { return new Color { g = 1, a = 1 }; } }
+		public static Color green { get { return new Color (); } }
 	}
 
 	public static class Debug {

@@ -100,7 +100,7 @@ namespace UnityEngine {
 
 	// Interpolates linearly between its keys, clamped at the ends.
 	public class AnimationCurve {
-		public Keyframe[] keys;
+		Keyframe[] keys;
 
 		public AnimationCurve (params Keyframe[] keys) {
 			this.keys = keys;
