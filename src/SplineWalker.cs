@@ -19,10 +19,10 @@ public class SplineWalker : MonoBehaviour {
 	public float smooothness =1.5f;
 	public float www, xxx, yyy, zzz;
 	bool pressed;
-	bool apllyBrk;
-	float breakTimer;
+	bool applyBrake;
+	float brakeTimer;
 	int counter;
-	bool nowFreess;
+	bool started;
     /// <summary>
     /// duration is the seconds for one full pass of the spline. 3000000 acts as the halted value.
     /// </summary>
@@ -32,7 +32,7 @@ public class SplineWalker : MonoBehaviour {
 			if (!trainParts [0].GetComponent<AudioSource> ().isPlaying) {
 				trainParts [0].GetComponent<AudioSource> ().Play ();
 			}
-			nowFreess = true;
+			started = true;
 		}
 		//acceleration form station
 		if (TrainController.insta.stopitHere) {
@@ -46,24 +46,24 @@ public class SplineWalker : MonoBehaviour {
 
 		}
 		if (speedCont.value <= 1) {
-			apllyBrk = true;
-			// pressed sends one brake request per slider drop. nowFreess is set only once the
+			applyBrake = true;
+			// pressed sends one brake request per slider drop. started is set only once the
 			// slider has gone above 1, so starting at zero sends none.
 			if (!TrainController.insta.PressingBrake && !pressed) {
-				if (nowFreess) {
+				if (started) {
 					TrainController.insta.PressingBrake = true;
 				}
 				pressed = true;
 			}
 
 
-			if (!nowFreess) {
+			if (!started) {
 				duration = 3000000;
-			} else if (apllyBrk) {
+			} else if (applyBrake) {
 				// Every 0.2 s, duration grows by 10 and volume drops 0.035. After 13 steps (~2.6
 				// s) the train halts, so 290 reaches 420 before halting.
-				breakTimer += Time.deltaTime;
-				if (breakTimer > 0.2f) {
+				brakeTimer += Time.deltaTime;
+				if (brakeTimer > 0.2f) {
 					if (!TrainController.insta.stopitHere) {
 						if (trainParts [0].GetComponent<AudioSource> ().volume > 0f) {
 							trainParts [0].GetComponent<AudioSource> ().volume -= 0.035f;
@@ -83,7 +83,7 @@ public class SplineWalker : MonoBehaviour {
 
 						}
 						counter++;
-						breakTimer = 0;
+						brakeTimer = 0;
 					}  else {
 						trainParts [0].GetComponent<AudioSource> ().volume = 0;
 						duration = 3000000;
@@ -91,7 +91,7 @@ public class SplineWalker : MonoBehaviour {
 				}
 				if (counter == 13) {
 					duration = 3000000;
-					apllyBrk = false;
+					applyBrake = false;
 					counter = 0;
 				}
 			}
