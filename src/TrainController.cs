@@ -22,19 +22,19 @@ public class TrainController : MonoBehaviour {
 	public bool hornTdeer;
 	public bool hornT;
 	bool hornbuzz, hornbuzzDeer;
-	float trcounter;
+	float crossingTimer;
 	bool nowmoveTrain;
 	float passPickTimer;
 	/// <summary>
 	/// Static count of stations stopped at. It is reset in Start so a reloaded scene begins at 0.
 	/// </summary>
-	static int stopTimer;
-	bool headligh;
+	static int stopCount;
+	bool headlightOn;
 	public GameObject[] citizenO;
 	void Start () {
 		insta = this;
 		HeadLight.SetActive (false);
-		stopTimer = 0;
+		stopCount = 0;
 	}
 
 
@@ -57,20 +57,20 @@ public class TrainController : MonoBehaviour {
 		if (other.gameObject.tag == "stophere" && stopTrain) {
 			stopitHere = true;
 			nowmoveTrain = true;
-			stopTimer++;
+			stopCount++;
 			// The 1st stop starts citizens walking, the 2nd boards the first pair, and the 3rd
 			// boards the rest and completes the level 4 s later.
-			if (stopTimer == 1) {
+			if (stopCount == 1) {
 				citizenO [0].GetComponent<civilianWAlk> ().enabled = true;
 				citizenO [1].GetComponent<civilianWAlk> ().enabled = true;
-			} else if (stopTimer == 2) {
+			} else if (stopCount == 2) {
 				citizenO [0].SetActive (true);
 				citizenO [1].SetActive (true);
 				citizenO [0].GetComponent<civilianWalktoStop> ().enabled = true;
 				citizenO [1].GetComponent<civilianWalktoStop> ().enabled = true;
 				citizenO [2].GetComponent<civilianWAlk> ().enabled = true;
 				citizenO [3].GetComponent<civilianWAlk> ().enabled = true;
-			} else if (stopTimer == 3) {
+			} else if (stopCount == 3) {
 				N_Bustop [1].SetActive(false);
 				N_Bustop [0].SetActive(true);
 				citizenO [2].SetActive (true);
@@ -80,7 +80,7 @@ public class TrainController : MonoBehaviour {
 				StartCoroutine (LVL_COMP());
 			}
 			ShowHand.SetActive (false);
-			StartCoroutine (falses ());
+			StartCoroutine (hideHand ());
 
 			other.gameObject.GetComponent<Collider> ().enabled = false;
 		}
@@ -90,7 +90,7 @@ public class TrainController : MonoBehaviour {
 
 		}
 	}
-	IEnumerator falses() {
+	IEnumerator hideHand() {
 		yield return new WaitForSeconds (4);
 		ShowHand.SetActive (false);
 	}
@@ -122,13 +122,13 @@ public class TrainController : MonoBehaviour {
 	//headlight controls
 
 	public void HeadLights(){
-		if (!headligh) {
+		if (!headlightOn) {
 			HeadLight.SetActive (true);
 		} else {
 			HeadLight.SetActive (false);
 
 		}
-		headligh = !headligh;
+		headlightOn = !headlightOn;
 	}
 	void Update () {
 		//brake 
@@ -158,13 +158,13 @@ public class TrainController : MonoBehaviour {
 
 		}
 		if (hornbuzz) {
-			trcounter += Time.deltaTime;
+			crossingTimer += Time.deltaTime;
 			// The crossing reopens 30 s after closing. hornT is cleared so the horn can close it
 			// again.
-			if (trcounter > 30) {
+			if (crossingTimer > 30) {
 				Crossing.GetComponent<Animator> ().SetBool ("close", false);
 				Crossing.GetComponent<Animator> ().SetBool ("open", true);
-				trcounter = 0;
+				crossingTimer = 0;
 				hornT = false;
 				hornbuzz = false;
 			}
