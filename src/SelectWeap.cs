@@ -6,11 +6,11 @@ using System.Collections;
 /// period.
 /// </summary>
 public class SelectWeap : MonoBehaviour {
-	bool starttt;
+	bool started;
 	
 	void Start () {
 		
-		starttt = true;
+		started = true;
 		// Default 1 matches Playershop's "Used" check for a fresh save.
 		int gn = PlayerPrefs.GetInt("GunUse", 1);
 
